@@ -59,10 +59,12 @@ public class FlyingAnimalController : MonoBehaviour
     }
     public event Action<FlyingAnimalController> died;
     /// <summary>
-    /// died fires before the fall starts; nothing stops a second hit from raising it again.
+    /// died fires before the fall starts; only a bird still taking off or flying dies on a hit.
     /// </summary>
     void bulletHit()
     {
+        if (state != BirdState.TAKING_OFF && state != BirdState.FLYING)
+            return;
         if (died != null)
         {
             died(this);

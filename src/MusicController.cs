@@ -32,13 +32,11 @@ public class MusicController : MonoBehaviour
     {
         get
         {
-            // Uses the same "sound" key as the sound toggle in OptionsMenu, so the two settings
-            // are one stored value.
-            return PlayerPrefs.GetInt("sound", 1) != 0;
+            return PlayerPrefs.GetInt("music", 1) != 0;
         }
         set
         {
-            PlayerPrefs.SetInt("sound", value ? 1 : 0);
+            PlayerPrefs.SetInt("music", value ? 1 : 0);
             PlayerPrefs.Save();
 
             // Before any instance has started, only the preference is saved; the new Start plays

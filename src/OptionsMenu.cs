@@ -61,9 +61,6 @@ public class OptionsMenu : GUIMenu
             }
             else if(btnSound.HitTest(Input.mousePosition))
             {
-                // This writes the same "sound" key that MusicController.MusicEnabled reads, so
-                // toggling here also changes the music state, though no music is started or
-                // stopped here.
                 bool sound = PlayerPrefs.GetInt("sound", 1) != 0;
                 sound = !sound;
                 PlayerPrefs.SetInt("sound", sound ? 1 : 0);
