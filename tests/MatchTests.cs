@@ -87,11 +87,12 @@ public class MatchTests : GameTest
 		var bird = Nearest<FlyingAnimalController>();
 		float timer = Timer;
 		AimAt(bird, 0.3f);
-		Run("click 500 350", "wait 0.1");
+		Run("key LeftControl", "wait 0.05");
 		Assert.Equal("10", Text("score"));
 		Assert.InRange(Timer, timer + 9.8f, timer + 10);
-		Run("wait 1", "click 500 350", "wait 1");
+		Run("wait 0.25");
 		Assert.Equal("10", Text("score"));
+		Run("wait 2");
 		Assert.True(bird.position.y < 1);
 		Run("wait 5");
 		Assert.True(bird == null);
@@ -120,8 +121,9 @@ public class MatchTests : GameTest
 		Assert.Contains("highscore reported", Said());
 		Run("click retry", "wait 1");
 		Assert.StartsWith("39.", Text("timer"));
-		Run("wait 40");
-		Assert.Equal("0", Text("end_score"));
+		AimAt(Nearest<AnimalController>());
+		Run("click 500 350", "wait 40");
+		Assert.Equal("1", Text("end_score"));
 		Assert.Equal(1, PlayerPrefs.GetInt("lvl1"));
 		Assert.DoesNotContain("highscore", Said());
 		Run("click end_home", "wait 0.1");

@@ -8,7 +8,7 @@ public static class HeyzapAds
 
 	public static void start(string publisherId, int options)
 	{
-		Debug.Log("Heyzap: start " + publisherId + ": no ad network here");
+		Debug.Log("Heyzap: start " + publisherId + ": no ad available");
 	}
 }
 
@@ -29,6 +29,7 @@ public static class HZIncentivizedAd
 
 	public static bool isAvailable(string tag)
 	{
+		Debug.Log("Heyzap: is a rewarded video available " + tag + ": no ad available");
 		return false;
 	}
 

@@ -154,6 +154,8 @@ namespace UnityEngine
 						box.gameObject.Send("OnCollisionEnter", new Collision { collider = other });
 						other.gameObject.Send("OnCollisionEnter", new Collision { collider = box });
 					}
+					else
+						touching.Remove(pair);
 				}
 			}
 			contacts = touching;
