@@ -15,7 +15,7 @@ public static class Scenes
 		Engine.Scenes.Add(Level);
 	}
 
-	static void Menu()
+	public static void Menu()
 	{
 		Debug.Log("level 0 loaded: menu");
 		new GameObject("ads").AddComponent<AdsControl>();
@@ -38,7 +38,7 @@ public static class Scenes
 		main.loading = loading;
 	}
 
-	static void Level()
+	public static void Level()
 	{
 		Debug.Log("level 1 loaded: hunt");
 		var terrain = new GameObject("terrain") { tag = "terrain" };

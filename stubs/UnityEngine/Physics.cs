@@ -38,10 +38,7 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 		public Collider collider;
-
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public sealed class Rigidbody : Component
@@ -119,7 +116,7 @@ namespace UnityEngine
 				if (near >= 0 && near <= far && near <= best)
 				{
 					best = near;
-					hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, distance = near, collider = box };
+					hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, collider = box };
 				}
 			}
 			return hitInfo.collider != null;
