@@ -32,7 +32,7 @@ public static class Commands
 			Input.mouseButtonsDown.Add(1);
 			Step(1, "right clicked");
 		}
-		else if (w[0] == "key" && w.Length == 2 && Enum.TryParse(w[1], out key) && key != KeyCode.None)
+		else if (w[0] == "key" && w.Length == 2 && Enum.TryParse(w[1], out key) && Enum.IsDefined(key) && key != KeyCode.None)
 		{
 			Input.keysDown.Add(key);
 			Step(1, "pressed " + key);
@@ -43,7 +43,7 @@ public static class Commands
 			Input.axes["Mouse Y"] = y;
 			Step(2, "moved the mouse " + x + " " + y);
 		}
-		else if (w[0] == "touch" && w.Length > 3 && Enum.TryParse(w[1], true, out phase) && int.TryParse(w[2], out finger) && Point(w, 3, out p))
+		else if (w[0] == "touch" && w.Length > 3 && Enum.TryParse(w[1], true, out phase) && Enum.IsDefined(phase) && int.TryParse(w[2], out finger) && Point(w, 3, out p))
 		{
 			Input.touches = new[] { new Touch { fingerId = finger, position = p, phase = phase } };
 			Step(1, "touch " + phase + " " + finger + " at " + p);
