@@ -16,13 +16,14 @@ namespace UnityEngine
 		public string name;
 		public float length, normalizedTime, speed = 1;
 		public WrapMode wrapMode;
+
+		internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
 	}
 
 	public sealed class Animation : Behaviour
 	{
 		public AnimationClip clip;
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-		AnimationState playing;
 
 		public AnimationState this[string name] { get { return states[name]; } }
 
@@ -33,18 +34,13 @@ namespace UnityEngine
 
 		public bool Play() { return Play(clip.name); }
 
-		public bool Play(string animation)
-		{
-			playing = states[animation];
-			return true;
-		}
+		public bool Play(string animation) { return states.ContainsKey(animation); }
 
 		public void CrossFade(string animation) { Play(animation); }
 
 		internal void CopyStates()
 		{
-			states = states.ToDictionary(s => s.Key, s => new AnimationState { name = s.Value.name, length = s.Value.length, normalizedTime = s.Value.normalizedTime, speed = s.Value.speed, wrapMode = s.Value.wrapMode });
-			playing = playing == null ? null : states[playing.name];
+			states = states.ToDictionary(s => s.Key, s => s.Value.Copy());
 		}
 	}
 

@@ -128,10 +128,11 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			var boxes = Object.FindObjectsOfType<BoxCollider>();
-			foreach (var body in Object.FindObjectsOfType<Rigidbody>())
+			var bodies = Object.FindObjectsOfType<Rigidbody>();
+			foreach (var body in bodies)
 				body.Step(boxes);
 			var touching = new HashSet<(BoxCollider, BoxCollider)>();
-			foreach (var body in Object.FindObjectsOfType<Rigidbody>())
+			foreach (var body in bodies)
 			{
 				var box = body.GetComponent<BoxCollider>();
 				if (box == null)
