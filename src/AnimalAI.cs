@@ -28,10 +28,10 @@ public class AnimalAI : MonoBehaviour {
 			pos.x += rnd.x;
 			pos.z += rnd.y;
 			// The ray starts 100 units above the picked point and is cast down to find the ground
-			// height there.
+			// height there; a point with no ground below is skipped.
 			pos.y += 100.0f;
 			RaycastHit hit;
-			Physics.Raycast(new Ray(pos, Vector3.down), out hit);
+			if (!Physics.Raycast(new Ray(pos, Vector3.down), out hit)) continue;
 
 			if (Random.value < runProbability) {
 				ctl.RunToPosition(hit.point);

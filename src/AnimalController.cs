@@ -40,6 +40,7 @@ public class AnimalController : MonoBehaviour {
 	public event System.Action<AnimalController> died;
 
 	Vector3 targetPos;
+	int idleLoop;
 
 	void Start () {
 		var bullet = GetComponent<BulletTarget>();
@@ -73,8 +74,10 @@ public class AnimalController : MonoBehaviour {
 	}
 
 	IEnumerator cycleIdleAnims () {
-		// Ends as soon as the animal moves or dies; FixedUpdate restarts it on arrival.
-		while (lifeState == LifeState.LIVING && actionState == ActionState.IDLE) {
+		// Ends as soon as the animal moves or dies, or a newer loop starts; FixedUpdate restarts it
+		// on arrival.
+		int loop = ++idleLoop;
+		while (lifeState == LifeState.LIVING && actionState == ActionState.IDLE && loop == idleLoop) {
 			var rnd = Random.Range(0, idleAnimationNames.Length);
 			animation.Play(idleAnimationNames[rnd]);
 			yield return new WaitForSeconds(animation[idleAnimationNames[rnd]].length);

@@ -53,7 +53,9 @@ public class FlyingAnimalController : MonoBehaviour
         yield return new WaitForSeconds(animation[takeoffAnim].length);
 
         // The switch to FLYING waits the full takeoff clip length, so steering during takeoff uses
-        // the TAKING_OFF state.
+        // the TAKING_OFF state; a bird shot meanwhile stays dying.
+        if (state != BirdState.TAKING_OFF)
+            yield break;
         animation.CrossFade(flyingAnim);
         state = BirdState.FLYING;
     }

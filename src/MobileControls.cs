@@ -55,7 +55,7 @@ public class MobileControls : MonoBehaviour
     private int touchId;
     private Vector2 startpos;
     private bool tilt, rapid;
-    private bool shooting;
+    private bool shooting, rapidFiring;
     private Vector3 rest;
     private float rapidTs;
     private int zoomlevel;
@@ -303,6 +303,12 @@ public class MobileControls : MonoBehaviour
     /// </summary>
     IEnumerator _rapidFire()
     {
+        // A press during a running burst is ignored, so bursts never overlap.
+        if (rapidFiring)
+        {
+            yield break;
+        }
+        rapidFiring = true;
         actionCam.PresetIndex = 1;
         gun.CurrentGun.SemiAuto = true;
         for (int i = 0; i < 10; ++i)
@@ -317,5 +323,6 @@ public class MobileControls : MonoBehaviour
             t.enabled = false;
         }
         actionCam.PresetIndex = 0;
+        rapidFiring = false;
     }
 }

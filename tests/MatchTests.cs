@@ -101,6 +101,23 @@ public class MatchTests : GameTest
 	}
 
 	[Fact]
+	public void BirdShotDuringTakeoffStillFallsAndIsRemoved()
+	{
+		Play();
+		while (Object.FindObjectsOfType<FlyingAnimalController>().Length == 0)
+			Run("wait 0.02");
+		Run("wait 0.8");
+		var bird = Nearest<FlyingAnimalController>();
+		// Shoots from above, so no deer stands in the line of fire.
+		Gun.transform.position += Vector3.up * 10;
+		AimAt(bird, 0.3f);
+		Run("click 500 350", "wait 0.05");
+		Assert.Equal("10", Text("score"));
+		Run("wait 6");
+		Assert.True(bird == null);
+	}
+
+	[Fact]
 	public void BirdsReachingTheDespawnAreaAreMissed()
 	{
 		Play();
