@@ -9,8 +9,8 @@ public class AutoGUISize : MonoBehaviour
 	{
 		// Sizes are authored for 1024x768; on a 2048x1536 screen ys is 2, so a 100-pixel inset
 		// becomes 200.
-		float ys = (float)Screen.height / 768.0f;
-		float xs = (float)Screen.width/1024.0f;
+		float ys = Screen.height / 768.0f;
+		float xs = Screen.width/1024.0f;
 
 		if(guiTexture != null)
 		{
