@@ -104,7 +104,8 @@ public class MatchTests : GameTest
 	public void BirdShotDuringTakeoffStillFallsAndIsRemoved()
 	{
 		Play();
-		while (Object.FindObjectsOfType<FlyingAnimalController>().Length == 0)
+		// The first flock comes 10 to 12 s in; the bound keeps a broken spawn from hanging the run.
+		for (int i = 0; i < 650 && Object.FindObjectsOfType<FlyingAnimalController>().Length == 0; ++i)
 			Run("wait 0.02");
 		Run("wait 0.8");
 		var bird = Nearest<FlyingAnimalController>();
